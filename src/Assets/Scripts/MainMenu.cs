@@ -233,7 +233,8 @@ public class MainMenu : MonoBehaviour
 
     void Continue()
     {
-
+        Loading.Instance.destroyMusic = true;
+        Loading.Instance.Load(PlayerPrefs.GetString("level", "Water1"), 2.5f);
     }
 
     void Options()

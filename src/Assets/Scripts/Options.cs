@@ -141,7 +141,14 @@ public class Options : MonoBehaviour
         // fullscreen
         if (editing && selected == 2)
         {
-
+            if (Input.GetKey(KeyCode.RightArrow))
+            {
+                Screen.fullScreen = true;
+            }
+            else if (Input.GetKey(KeyCode.LeftArrow))
+            {
+                Screen.fullScreen = false;
+            }
         }
 
         // Back

@@ -27,7 +27,7 @@ public class key : MonoBehaviour
 
             }
             float tmp = transform.position.y;
-            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.b, spriteRend.color.g, delai);
+            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, delai);
             transform.position = new Vector3(transform.position.x, tmp += delai / 25, transform.position.z);
             delai -= Time.deltaTime;
             PlayerControls.Instance.key = true;

@@ -16,7 +16,7 @@ public class makeMeRed : MonoBehaviour
     {
         if (nowChange)
         {
-            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.b, spriteRend.color.g, delai);
+            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, delai);
 
 
             if (delai >= 0.5)
@@ -27,7 +27,7 @@ public class makeMeRed : MonoBehaviour
 
         else
         {
-            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.b, spriteRend.color.g, delai);
+            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, delai);
 
 
             if (delai <= 1)

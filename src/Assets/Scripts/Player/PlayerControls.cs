@@ -79,6 +79,7 @@ public class PlayerControls : MonoBehaviour
         scale = transform.localScale;
         facingRight = true;
         manaImage.fillAmount = maxMana;
+        PlayerPrefs.SetString("level", SceneManager.GetActiveScene().name);
         
     }
 
