@@ -15,6 +15,8 @@ public abstract class Play
         Engine.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Random.InitState(1);
+        Screen.width = 1920;
+        Screen.height = 1080;
         Scenes.Register();
     }
 
