@@ -49,10 +49,10 @@ namespace UnityEngine
             }
             foreach (Animator a in Live<Animator>()) a.Step();
             Send("LateUpdate");
+            SceneManager.EndFrame();
             foreach (GameObject g in destroying) g.Kill();
             destroying.Clear();
             objects.RemoveAll(g => g.dead);
-            SceneManager.EndFrame();
             Input.EndFrame();
         }
 

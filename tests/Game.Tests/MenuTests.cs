@@ -113,11 +113,13 @@ public class MenuTests : Play
         Load("Water1");
         Music first = Music.instance;
         Assert.True(first.music.isPlaying);
+        AudioSource.speaker.Clear();
         Loading.Instance.destroyMusic = false;
         Loading.Instance.Load("Water1", 1.5f);
         Frames(130);
         Assert.Equal("Water1", Scene);
         Frames(1);
+        Assert.DoesNotContain(AudioSource.speaker, sound => sound.StartsWith("Music"));
         Assert.Same(first, Music.instance);
         Assert.Single(Engine.Live(), o => o.GetComponent<Music>());
     }
