@@ -55,12 +55,18 @@ public static class Scenes
         return box;
     }
 
-    // Un objet du niveau, visible (un sprite vide), avec ses états d'animation s'il en a.
-    static GameObject Sprite(string name, float x, float y, GameObject parent = null, params (string state, (float, string)[] events)[] states)
+    // Un objet du niveau, visible (un sprite vide).
+    static GameObject Sprite(string name, float x, float y, GameObject parent = null)
     {
         GameObject obj = Obj(name, x, y, parent);
         obj.AddComponent<SpriteRenderer>();
-        if (states.Length == 0) return obj;
+        return obj;
+    }
+
+    // Un sprite animé: les états que l'asset du contrôleur donnerait, et leurs messages.
+    static GameObject Animated(string name, float x, float y, GameObject parent = null, params (string state, (float, string)[] events)[] states)
+    {
+        GameObject obj = Sprite(name, x, y, parent);
         Animator anim = obj.AddComponent<Animator>();
         foreach (var (state, events) in states) anim.AddState(state, events);
         return obj;
@@ -102,7 +108,7 @@ public static class Scenes
     {
         Add<MainMenu>(Obj("MainMenu"),
             ("selectedImg", Images("Selected", 4)),
-            ("runningHero", new[] { Sprite("RunningHero0", -3, -2, null, ("run", null)), Sprite("RunningHero1", 3, -2, null, ("run", null)) }),
+            ("runningHero", new[] { Animated("RunningHero0", -3, -2), Animated("RunningHero1", 3, -2) }),
             ("left2Side", new[] { Img("Left2Side0", -14, 2), Img("Left2Side1", -15, -2) }),
             ("leftMid", Img("LeftMid", -13, 0)),
             ("Right2Side", new[] { Img("Right2Side0", 14, 2), Img("Right2Side1", 15, -2) }),
@@ -138,14 +144,14 @@ public static class Scenes
         // Les prefabs, hors de la scène: un parent inactif que rien ne voit ni n'anime.
         GameObject prefabs = Obj("Prefabs");
         prefabs.SetActive(false);
-        GameObject totem = Sprite("IceTotem", 0, 0, prefabs, ("death", new[] { (0.3f, "Death") }));
+        GameObject totem = Animated("IceTotem", 0, 0, prefabs, ("death", new[] { (0.3f, "Death") }));
         totem.AddComponent<Rigidbody2D>();
         Box(totem, 0.3f, 0.5f);
         Box(totem, 0.34f, 0.6f, true);
         totem.AddComponent<AudioSource>();
         totem.AddComponent<spell1>();
 
-        GameObject bulletPrefab = Sprite("IceBullet", 0, 0, prefabs, ("impact", new[] { (0.3f, "Death") }));
+        GameObject bulletPrefab = Animated("IceBullet", 0, 0, prefabs, ("impact", new[] { (0.3f, "Death") }));
         bulletPrefab.AddComponent<Rigidbody2D>().gravityScale = 0;
         Box(bulletPrefab, 0.2f, 0.2f, true);
         Add<bullet>(bulletPrefab, ("damage", 10f), ("player", Mask(PlayerLayer)), ("LevelLimit", Mask(LevelLimit)),
@@ -157,23 +163,23 @@ public static class Scenes
         Solid("LimitRight", 36.75f, -2, 0.5f, 10, "Untagged", LevelLimit);
         Solid("Edge", 28, -3.7f, 0.2f, 0.6f, "edge", 0);
 
-        GameObject player = Sprite("Player", 0, 0.25f, null, ("damaged", new[] { (0.4f, "EndDamaged") }),
+        GameObject player = Animated("Player", 0, 0.25f, null, ("damaged", new[] { (0.4f, "EndDamaged") }),
             ("spell1", new[] { (0.5f, "WaterSpellInstance") }), ("punch", new[] { (0.2f, "BasicAttack") }), ("charge", null), ("crounch", null));
         player.tag = "Player";
         player.layer = PlayerLayer;
         player.AddComponent<Rigidbody2D>();
         Box(player, 0.32f, 0.5f);
-        Add<PlayerControls>(player, ("moveSpeed", 3f), ("levelLimit", Mask(LevelLimit)), ("ennemy", Mask(Ennemy)), ("player", Mask(PlayerLayer)),
+        Add<PlayerControls>(player, ("moveSpeed", 3f), ("levelLimit", Mask(LevelLimit)), ("ennemy", Mask(Ennemy)),
             ("groundPoint", new[] { Obj("GroundPointL", -0.12f, -0.25f, player).transform, Obj("GroundPointR", 0.12f, -0.25f, player).transform }),
             ("whatIsGround", Mask(Ground)), ("groundRadius", 0.05f),
             ("StandPunchPoint", Obj("StandPunchPoint", 0.25f, -0.1f, player).transform), ("spell1point", Obj("Spell1Point", 0.5f, 0.25f, player).transform),
             ("pvImage", Img("PvBar")), ("manaImage", Img("ManaBar")), ("spell1", totem));
 
-        GameObject door = Sprite("Door", -3, 0.5f, null, ("open", new[] { (0.5f, "NextLevel") }));
+        GameObject door = Animated("Door", -3, 0.5f, null, ("open", new[] { (0.5f, "NextLevel") }));
         door.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
         Box(door, 0.8f, 1, true);
         Add<door>(door, ("nextLevel", "MainMenu"));
-        Sprite("LevelEnd", -3, 1.5f, null, ("glow", null)).AddComponent<LevelFinished>();
+        Animated("LevelEnd", -3, 1.5f).AddComponent<LevelFinished>();
 
         // Six stèles, deux par image du bandeau; la première apprend le sort d'eau.
         var steles = new GameObject[6];
@@ -204,22 +210,22 @@ public static class Scenes
         coral.GetComponent<SpriteRenderer>().color = new Color(1, 0.6f, 0.3f);
         Box(coral, 1, 1, true);
         coral.AddComponent<makeMeRed>();
-        GameObject seaweed = Sprite("Seaweed", 10.5f, 0.5f, null, ("sway", null));
+        GameObject seaweed = Animated("Seaweed", 10.5f, 0.5f);
         Box(seaweed, 1, 1, true);
         seaweed.AddComponent<animSpeed>();
-        Sprite("Fish", 11, 2, null, ("swim", null)).AddComponent<animSpeedAuto>();
+        Animated("Fish", 11, 2).AddComponent<animSpeedAuto>();
 
-        GameObject turret = Sprite("IceBall", 24, -3.7f, null, ("fire", new[] { (0.1f, "Fire"), (0.3f, "Wait") }));
+        GameObject turret = Animated("IceBall", 24, -3.7f, null, ("fire", new[] { (0.1f, "Fire"), (0.3f, "Wait") }));
         Add<IceBall>(turret, ("bulletTransform", Obj("BulletPoint", 0.3f, 0, turret).transform), ("Bullet", bulletPrefab));
 
-        GameObject snakeObj = Sprite("Snake", 31, -3.85f, null, ("attack", new[] { (0.3f, "ApplyDamage"), (0.5f, "ResetAttack") }));
+        GameObject snakeObj = Animated("Snake", 31, -3.85f, null, ("attack", new[] { (0.3f, "ApplyDamage"), (0.5f, "ResetAttack") }));
         snakeObj.tag = "ennemy";
         snakeObj.layer = Ennemy;
         snakeObj.AddComponent<Rigidbody2D>();
         Box(snakeObj, 0.5f, 0.3f);
         Add<snake>(snakeObj, ("checkForWall", Obj("CheckForWall", 0.3f, 0, snakeObj).transform),
             ("groundPoint", new[] { Obj("GroundPointL", -0.2f, -0.15f, snakeObj).transform, Obj("GroundPointR", 0.2f, -0.15f, snakeObj).transform }),
-            ("whatIsGround", Mask(Ground)), ("groundRadius", 0.05f), ("levelLimit", Mask(LevelLimit)), ("ennemy", Mask(Ennemy)), ("player", Mask(PlayerLayer)));
+            ("whatIsGround", Mask(Ground)), ("groundRadius", 0.05f), ("levelLimit", Mask(LevelLimit)));
         GameObject sight = Obj("Sigh", 1, 0.2f, snakeObj);
         Box(sight, 4, 1, true);
         Add<Sigh>(sight, ("myEnnemie", snakeObj));

@@ -32,7 +32,7 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = currentState };
 
-        internal override Component Clone()
+        internal override Object Clone()
         {
             var copy = (Animator)base.Clone();
             copy.parameters = new Dictionary<string, float>(parameters);

@@ -28,10 +28,10 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
-        public override bool Equals(object o) => o is Object other && this == other;
+        public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => id;
 
-        internal Object Clone()
+        internal virtual Object Clone()
         {
             Object copy = (Object)MemberwiseClone();
             copy.id = ++lastId;
@@ -121,7 +121,7 @@ namespace UnityEngine
             copies[transform] = copy.transform;
             foreach (Component c in components.Where(c => !(c is Transform)))
             {
-                Component mine = c.Clone();
+                var mine = (Component)c.Clone();
                 mine.gameObject = copy;
                 copy.components.Add(mine);
                 copies[c] = mine;
@@ -145,7 +145,6 @@ namespace UnityEngine
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-        internal new virtual Component Clone() => (Component)base.Clone();
     }
 
     public class Behaviour : Component

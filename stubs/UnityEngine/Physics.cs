@@ -14,7 +14,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         public bool isTrigger;
 
         internal Rigidbody2D body => GetComponent<Rigidbody2D>();
@@ -24,8 +23,7 @@ namespace UnityEngine
         {
             Vector3 p = transform.position, s = transform.lossyScale;
             Vector2 half = new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2;
-            Vector2 center = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
-            return (center - half, center + half);
+            return ((Vector2)p - half, (Vector2)p + half);
         }
     }
 
