@@ -126,6 +126,7 @@ public static class Scenes
             ("OptionSound", new[] { Sound("OptionMove"), Sound("OptionSelect") }));
         Common();
     }
+
     // Le premier niveau: en haut la porte, les stèles, la clé et les décors; sous la falaise la tourelle et le serpent.
     static void Water1()
     {
