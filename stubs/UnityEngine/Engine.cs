@@ -136,7 +136,7 @@ namespace UnityEngine
     // Les préférences tiennent dans un petit fichier texte, une clé=valeur par ligne.
     public static class PlayerPrefs
     {
-        public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Game", "PlayerPrefs.txt");
+        public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Game", "PlayerPrefs.txt");
 
         static Dictionary<string, string> Read() => File.Exists(path)
             ? File.ReadAllLines(path).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1])

@@ -94,7 +94,7 @@ public class LevelTests : Play
         Frames(100);
         float pv = Get<float>(player, "pv");
         Assert.InRange(pv, 80, 86);
-        Assert.Equal(pv / 100, Get<Image>(player, "pvImage").fillAmount, 1);
+        Assert.Equal(pv / 100, Get<Image>(player, "pvImage").fillAmount, 0.02f);
 
         player.SendMessage("ApplyDamage", 10);
         Frames(1);
@@ -102,6 +102,11 @@ public class LevelTests : Play
         Frames(25);
         Assert.Equal("idle", player.GetComponent<Animator>().currentState);
         Assert.InRange(Get<float>(player, "pv"), pv - 10, pv - 9);
+
+        // Les pv se régénèrent une fois par seconde, même quand le mana est plein.
+        pv = Get<float>(player, "pv");
+        Frames(90);
+        Assert.InRange(Get<float>(player, "pv") - pv, 0.6f, 1.4f);
 
         player.SendMessage("ApplyDamage", 100);
         Frames(1);

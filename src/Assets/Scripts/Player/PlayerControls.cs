@@ -62,6 +62,7 @@ public class PlayerControls : MonoBehaviour
     [SerializeField] private Image pvImage;
     [SerializeField] private Image manaImage;
     float regenTimer;
+    float pvRegenTimer;
     float lerpSpeed = 3;
     float maxMana = 100;
     float mana = 100;
@@ -392,7 +393,7 @@ public class PlayerControls : MonoBehaviour
         {
             pv = maxPv;
         }
-        if(pv < maxPv && regenTimer <= 0)
+        if(pv < maxPv && pvRegenTimer <= 0)
         {
             if(isNotMoving == true)
             {
@@ -402,9 +403,9 @@ public class PlayerControls : MonoBehaviour
             {
                 pv += 0.332f;
             }
-            regenTimer = 1;
+            pvRegenTimer = 1;
         } 
-        regenTimer -= Time.deltaTime;
+        pvRegenTimer -= Time.deltaTime;
         pvImage.fillAmount = Mathf.Lerp(pvImage.fillAmount,Map(pv,0,maxPv,0,1),Time.deltaTime*lerpSpeed);
 
         if(!OnGround && rigid.velocity.y <= 0)
