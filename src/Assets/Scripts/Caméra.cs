@@ -25,7 +25,7 @@ public class Caméra : MonoBehaviour
         if (GameObject.Find("Player")) { target = GameObject.Find("Player").transform; }
 
         float targetaspect = 16.0f / 9.0f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         float scaleheight = windowaspect / targetaspect;
         Camera camera = GetComponent<Camera>();
         if (scaleheight < 1.0f)

@@ -307,7 +307,7 @@ public class PlayerControls : MonoBehaviour
         if(OnGround)
         {
             mana -= waterSpellCost;
-            GameObject instant = (GameObject)Instantiate(spell1,spell1point.transform.position,transform.rotation);
+            GameObject instant = Instantiate(spell1,spell1point.transform.position,transform.rotation);
             WSpells.Add(instant);
             if(WSpells.Count > waterSpellMax)
             {
